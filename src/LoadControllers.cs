@@ -19,6 +19,10 @@ public class LoadControllers : MonoBehaviour
         if(!Translator.Loaded)
             Translator.Init(Languages.Ru);
 
+        StaticData.LevelID = level;
+        StaticData.LevelTag = level_tag;
+        tree_loader.Init();
+
         // Additive loading keeps this scene's objects while the Game scene loads.
         loading_screen.Show(UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Game", UnityEngine.SceneManagement.LoadSceneMode.Additive));
     }

@@ -1,0 +1,78 @@
+// Stand-in for DOTween (no registry serves it): a small working replacement. The tweens advance each
+// frame from a hidden MonoBehaviour and stop when their target is destroyed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening;
+
+public enum LoopType { Restart, Yoyo }
+
+public class Tween
+{
+    internal Transform target;
+    internal float duration, elapsed;
+    internal int loops = 1;
+    internal LoopType loop_type;
+    internal Action<float> apply;
+    internal Action on_complete;
+
+    public Tween OnComplete(Action action)
+    {
+        on_complete = action;
+        return this;
+    }
+
+    /// -1 loops forever.
+    public Tween SetLoops(int loops, LoopType loop_type)
+    {
+        this.loops = loops;
+        this.loop_type = loop_type;
+        return this;
+    }
+}
+
+public static class ShortcutExtensions
+{
+    public static Tween DOScale(this Transform target, float end_value, float duration)
+    {
+        Vector3 start = target.localScale;
+        return TweenRunner.Add(target, duration, p => target.localScale = start + (Vector3.one * end_value - start) * p);
+    }
+
+    /// Shakes the position less and less, then puts it back.
+    public static Tween DOShakePosition(this Transform target, float duration, float strength)
+    {
+        Vector3 start = target.position;
+        return TweenRunner.Add(target, duration, p => target.position = start + (Vector3)UnityEngine.Random.insideUnitCircle * strength * (1 - p));
+    }
+}
+
+class TweenRunner : MonoBehaviour
+{
+    static TweenRunner runner;
+    static List<Tween> tweens = new();
+
+    internal static Tween Add(Transform target, float duration, Action<float> apply)
+    {
+        if (runner == null) runner = new GameObject("DOTween").AddComponent<TweenRunner>();
+        Tween tween = new() { target = target, duration = duration, apply = apply };
+        tweens.Add(tween);
+        return tween;
+    }
+
+    void Update()
+    {
+        foreach (Tween tween in tweens.ToArray())
+        {
+            tween.elapsed += Time.deltaTime;
+            int leg = (int)(tween.elapsed / tween.duration);
+            bool done = tween.target == null || tween.loops >= 0 && leg >= tween.loops;
+            float p = done ? 1 : tween.elapsed / tween.duration - leg;
+            if (tween.target != null) tween.apply(!done && tween.loop_type == LoopType.Yoyo && leg % 2 == 1 ? 1 - p : p);
+            if (!done) continue;
+            tweens.Remove(tween);
+            if (tween.target != null) tween.on_complete?.Invoke();
+        }
+    }
+}
