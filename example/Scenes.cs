@@ -21,10 +21,7 @@ public static class Scenes
         Console.WriteLine("Backpack: " + string.Join(", ", MainController.Instance.player.backpack.GetContainer().Select(x => x.id)));
     }
 
-    /// <summary>
-    /// Registers the Game scene, builds the first one and runs frames until the Game scene has loaded
-    /// and started, reporting the loading bar's value after each frame.
-    /// </summary>
+    // Runs frames until the Game scene has loaded and started, reporting the loading bar's value.
     public static LoadControllers Launch(Action<float> progress = null) {
         Engine.Clear();
         SceneManager.Register("Game", BuildGame);
@@ -39,9 +36,7 @@ public static class Scenes
         return controllers;
     }
 
-    /// <summary>
-    /// The first scene, of a saved game in which tree 1 has been felled.
-    /// </summary>
+    // The first scene, of a saved game in which tree 1 has been felled.
     public static LoadControllers BuildStart() {
         StaticData.level_data = new LevelData { destroyed_trees = { 1 } };
         Transform root = Root("Start");
@@ -82,19 +77,14 @@ public static class Scenes
         explosive.time_to_explode = 3;
         IOCollection collection = Add<IOCollection>("IOCollection", root);
         collection.prefabs = new List<InteractableObject> {
-            Item(prefabs, wood, "Wood"), Item(prefabs, stone, "Stone"), Item(prefabs, map, "MapItem"), Item(prefabs, fruit, "Fruit"), Tnt(prefabs, explosive, 0, 0)
+            Item(prefabs, wood, "Wood"), Item(prefabs, stone, "Stone"), Item(prefabs, map, "MapItem"), Item(prefabs, fruit, "Fruit"), Item(prefabs, tnt, "TNT")
         };
+        collection.prefabs[4].gameObject.AddComponent<TNT_Effect>().exlosive = explosive.gameObject;
 
         MainController main = Add<MainController>("MainController", root);
         main.player = Add<PlayerScript>("Player", root, 50, 0, 25);
         main.player.backpack = main.player.gameObject.AddComponent<Backpack>();
-        PlayerSounds player_sounds = main.player.gameObject.AddComponent<PlayerSounds>();
-        player_sounds.walk = Clip("Walk");
-        player_sounds.take_damage = new[] { Clip("Hurt") };
-        player_sounds.action_sounds = new PlayerSounds.ActionSounds[0];
-        player_sounds.walk_src = main.player.gameObject.AddComponent<AudioSource>();
-        player_sounds.action_src = main.player.gameObject.AddComponent<AudioSource>();
-        player_sounds.take_damage_src = main.player.gameObject.AddComponent<AudioSource>();
+        main.player.gameObject.AddComponent<PlayerSounds>().walk_src = main.player.gameObject.AddComponent<AudioSource>();
         Add<Light>("Torch", main.player.transform, 0.5f, 1, 0).gameObject.AddComponent<TorchScript>();
 
         main.inter_controller = AddUI<RotateInterractionButton>("InteractionButton", root, 64, 64);
@@ -107,7 +97,7 @@ public static class Scenes
         Sounder sounder = Add<Sounder>("Sounder", root);
         sounder.source = sounder.gameObject.AddComponent<AudioSource>();
         sounder.sounds = new[] { "Explosion", "PickStone", "WoodChop", "TreeFall" }
-            .Select(x => new PlayerSounds.ActionSounds { ActionName = x, Clip = Clip(x) }).ToArray();
+            .Select(x => new PlayerSounds.ActionSounds { ActionName = x, Clip = AudioClip.Create(x, 44100, 1, 44100, false) }).ToArray();
 
         SpecialUIController special_ui = Add<SpecialUIController>("SpecialUI", root);
         RectTransform map_window = AddUI<RectTransform>("map", special_ui.transform, 400, 400);
@@ -135,14 +125,12 @@ public static class Scenes
         GardenBed bed = Add<GardenBed>("GardenBed", root, 40, 0, 60);
         bed.product = collection.prefabs[3];
         bed.time_to_grow = 30;
-        Tnt(root, explosive, 80, 80);
 
         root.gameObject.SetActive(true);
+        IOCollection.Build(tnt, new Vector3(80, 0, 80));
     }
 
-    /// <summary>
-    /// Built inactive, so that nothing runs before the scene is filled.
-    /// </summary>
+    // Built inactive, so that nothing runs before the scene is filled.
     static Transform Root(string name) {
         GameObject root = new GameObject(name);
         root.SetActive(false);
@@ -174,13 +162,4 @@ public static class Scenes
         return io;
     }
 
-    static InteractableObject Tnt(Transform parent, TNT_Effect explosive, float x, float z) {
-        InteractableObject io = Item(parent, tnt, "TNT", x, z);
-        io.gameObject.AddComponent<TNT_Effect>().exlosive = explosive.gameObject;
-        return io;
-    }
-
-    static AudioClip Clip(string name) {
-        return AudioClip.Create(name, 44100, 1, 44100, false);
-    }
 }

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public static class Aux
 {
-    /// <summary>
-    /// A random point within radius on the XZ plane, y 0.
-    /// </summary>
     public static Vector3 RndXZCircle(float radius) {
         Vector2 point = Random.insideUnitCircle * radius;
         return new Vector3(point.x, 0, point.y);

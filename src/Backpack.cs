@@ -12,9 +12,6 @@ public class Backpack : MonoBehaviour
         return container;
     }
 
-    /// <summary>
-    /// False when the backpack is full.
-    /// </summary>
     public bool Add(IORef item) {
         if (container.Count >= capacity) {
             return false;
@@ -28,9 +25,6 @@ public class Backpack : MonoBehaviour
         return true;
     }
 
-    /// <summary>
-    /// Takes out one item of the same id, if there is one.
-    /// </summary>
     public void Remove(IORef item) {
         IORef held = container.Find(x => x.id == item.id);
 

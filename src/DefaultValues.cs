@@ -3,9 +3,6 @@ using UnityEngine;
 
 public class DefaultValues : MonoBehaviour
 {
-    /// <summary>
-    /// Keyed by sprite name.
-    /// </summary>
     public static Dictionary<string, Sprite> Sprites;
     public List<Sprite> sprites;
 

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The prefabs of the interactable objects, looked up by ID.
-/// </summary>
 public class IOCollection : MonoBehaviour
 {
     public List<InteractableObject> prefabs;

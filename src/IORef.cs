@@ -1,6 +1,3 @@
-/// <summary>
-/// An item held by reference to its IO id.
-/// </summary>
 public class IORef
 {
     public int id;

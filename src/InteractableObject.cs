@@ -9,9 +9,6 @@ public class InteractableObject : MonoBehaviour, IDamagable
 
     public event System.Action<InteractableObject> OnDamageTaken, OnDeath, OnDestroyed;
 
-    /// <summary>
-    /// Ignored once HP is spent; OnDeath is raised by the hit that spends it.
-    /// </summary>
     public void TakeDamage(float damage) {
         if (HP <= 0) {
             return;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown while a scene loads, its bar following the load's progress.
-/// </summary>
 public class LoadingScreen : MonoBehaviour
 {
     public NiceFillBar fill_bar;

@@ -21,9 +21,6 @@ public class MainController : MonoBehaviour
         inter_controller.Init(ui_camera, main_camera);
     }
 
-    /// <summary>
-    /// The player works the target, hitting it every hit_interval seconds until BreackProcess.
-    /// </summary>
     public void StartProcess(InteractableObject target) {
         process_target = target;
         timer = 0;

@@ -30,9 +30,15 @@ public class MessageQueue : MonoBehaviour
             return;
         }
 
-        Message message = messages.Count > 0 ? messages.Dequeue() : null;
-        text.text = message != null ? message.text : "";
-        image.sprite = message != null ? message.icon : null;
+        if (messages.Count == 0) {
+            text.text = "";
+            image.sprite = null;
+            return;
+        }
+
+        Message message = messages.Dequeue();
+        text.text = message.text;
+        image.sprite = message.icon;
         timer = show_time;
     }
 }

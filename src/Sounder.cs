@@ -11,9 +11,6 @@ public class Sounder : MonoBehaviour
         Instance = this;
     }
 
-    /// <summary>
-    /// With no clip of that name, the previously set clip plays again.
-    /// </summary>
     public void Play(string sound_name) {
         PlayerSounds.ActionSounds sound = System.Array.Find(sounds, x => x.ActionName == sound_name);
 

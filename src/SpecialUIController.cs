@@ -10,9 +10,6 @@ public class SpecialUIController : MonoBehaviour
         Instance = this;
     }
 
-    /// <summary>
-    /// Shows the window of that name and hides the others.
-    /// </summary>
     public void Show(string window_name) {
         foreach (GameObject window in windows) {
             window.SetActive(window.name == window_name);

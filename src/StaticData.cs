@@ -1,6 +1,3 @@
-/// <summary>
-/// What the game carries between scenes.
-/// </summary>
 public static class StaticData
 {
     public static int LevelID;

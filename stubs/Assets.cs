@@ -13,7 +13,6 @@ public static class Screen
 
 public class Camera : Behaviour
 {
-    /// A perspective view, its field of view 60 degrees, onto the Screen.
     public Vector3 WorldToScreenPoint(Vector3 position)
     {
         Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
@@ -24,7 +23,6 @@ public class Camera : Behaviour
 
 public static class RectTransformUtility
 {
-    /// A null camera is a screen-space overlay.
     public static Vector2 WorldToScreenPoint(Camera camera, Vector3 world_point) => camera == null ? world_point : (Vector2)camera.WorldToScreenPoint(world_point);
 }
 
@@ -74,7 +72,6 @@ public class MeshRenderer : Renderer { }
 
 public static class Resources
 {
-    /// An object named after the file Resources/path.* beside the program, or null when there is none.
     public static T Load<T>(string path) where T : Object
     {
         string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path)), file = Path.GetFileName(path);

@@ -23,7 +23,6 @@ public class Tween
         return this;
     }
 
-    /// -1 loops forever.
     public Tween SetLoops(int loops, LoopType loop_type)
     {
         this.loops = loops;
@@ -40,7 +39,6 @@ public static class ShortcutExtensions
         return TweenRunner.Add(target, duration, p => target.localScale = start + (Vector3.one * end_value - start) * p);
     }
 
-    /// Shakes the position less and less, then puts it back.
     public static Tween DOShakePosition(this Transform target, float duration, float strength)
     {
         Vector3 start = target.position;

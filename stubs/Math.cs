@@ -39,7 +39,6 @@ public struct Vector3
 
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
-    internal static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
     public static Vector3 MoveTowards(Vector3 current, Vector3 target, float max_distance_delta) =>
         Distance(current, target) <= max_distance_delta ? target : current + (target - current).normalized * max_distance_delta;
@@ -47,29 +46,20 @@ public struct Vector3
 
 public struct Quaternion
 {
-    public float x, y, z, w;
-    public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    public static Quaternion identity => new(0, 0, 0, 1);
+    System.Numerics.Quaternion q;
+    Quaternion(System.Numerics.Quaternion q) => this.q = q;
+    public static Quaternion identity => new(System.Numerics.Quaternion.Identity);
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.q * b.q);
+    public static Quaternion Inverse(Quaternion a) => new(System.Numerics.Quaternion.Inverse(a.q));
 
-    public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-        a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z, a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-
-    public static Vector3 operator *(Quaternion q, Vector3 v)
+    public static Vector3 operator *(Quaternion a, Vector3 v)
     {
-        Vector3 axis = new(q.x, q.y, q.z), t = Vector3.Cross(axis, v) * 2;
-        return v + t * q.w + Vector3.Cross(axis, t);
+        System.Numerics.Vector3 r = System.Numerics.Vector3.Transform(new(v.x, v.y, v.z), a.q);
+        return new(r.X, r.Y, r.Z);
     }
-
-    public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
     /// Turns z degrees about z, then x about x, then y about y.
-    public static Quaternion Euler(Vector3 e) => Turn(e.y, Vector3.up) * Turn(e.x, new Vector3(1, 0, 0)) * Turn(e.z, Vector3.forward);
-
-    static Quaternion Turn(float degrees, Vector3 axis)
-    {
-        Vector3 v = axis * MathF.Sin(degrees / Mathf.Rad2Deg / 2);
-        return new(v.x, v.y, v.z, MathF.Cos(degrees / Mathf.Rad2Deg / 2));
-    }
+    public static Quaternion Euler(Vector3 e) => new(System.Numerics.Quaternion.CreateFromYawPitchRoll(e.y / Mathf.Rad2Deg, e.x / Mathf.Rad2Deg, e.z / Mathf.Rad2Deg));
 
     public static Quaternion LookRotation(Vector3 forward)
     {
@@ -81,6 +71,7 @@ public struct Quaternion
     {
         get
         {
+            (float x, float y, float z, float w) = (q.X, q.Y, q.Z, q.W);
             float sin_x = Math.Clamp(2 * (w * x - y * z), -1, 1);
             Vector3 e = new Vector3(MathF.Asin(sin_x), MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)), MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))) * Mathf.Rad2Deg;
             if (Math.Abs(sin_x) > 0.9999f) e = new Vector3(e.x, MathF.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) * Mathf.Rad2Deg, 0);
@@ -100,7 +91,6 @@ public static class Mathf
     public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     public static float PingPong(float t, float length) => length - Math.Abs(t % (2 * length) - length);
 
-    /// A critically damped spring towards target, its speed capped at max_speed; reads Time.deltaTime.
     public static float SmoothDamp(float current, float target, ref float current_velocity, float smooth_time, float max_speed)
     {
         float omega = 2 / Math.Max(0.0001f, smooth_time), x = omega * Time.deltaTime;
@@ -118,9 +108,7 @@ public static class Mathf
 public static class Random
 {
     static System.Random random = new();
-    /// Both ends included.
     public static float Range(float min, float max) => min + (max - min) * random.Next(0x1000001) / 0x1000000;
-    /// The upper end excluded.
     public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
 
     public static Vector2 insideUnitCircle

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine;
 
@@ -16,14 +15,12 @@ public class Object
     public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
     public override bool Equals(object other) => other == null ? destroyed : ReferenceEquals(this, other);
-    public override int GetHashCode() => base.GetHashCode();
 
     public static T Instantiate<T>(T original) where T : Object
     {
-        Component component = original as Component;
-        GameObject source = component?.gameObject ?? original as GameObject, clone = Engine.Clone(source, null);
-        Engine.Wake(clone);
-        return (T)(component == null ? clone : (Object)clone.components[source.components.IndexOf(component)]);
+        GameObject source = (original as Component)?.gameObject ?? original as GameObject, clone = Engine.Clone(source, null);
+        Engine.Switch(clone, false);
+        return (T)(original is Component c ? clone.components[source.components.IndexOf(c)] : (Object)clone);
     }
 
     public static void Destroy(Object obj, float t = 0) => Engine.destroys.Add((obj, Time.time + t));
@@ -41,7 +38,6 @@ public class GameObject : Object
     public int layer;
     public bool activeSelf { get; internal set; } = true;
 
-    /// A Transform subclass among the types, such as RectTransform, replaces the transform.
     public GameObject(string name = "GameObject", params Type[] types)
     {
         this.name = name;
@@ -66,7 +62,7 @@ public class GameObject : Object
     {
         component.gameObject = this;
         components.Add(component);
-        if (activeInHierarchy) Engine.Wake(component);
+        if (activeInHierarchy && component is MonoBehaviour behaviour) Engine.Toggle(behaviour, true);
         return component;
     }
 
@@ -119,7 +115,6 @@ public static class Engine
     internal static List<Action> next_frame = new();
     static Dictionary<(Type, string), MethodInfo> messages = new();
 
-    /// One frame: Start where due, FixedUpdate, Update and LateUpdate, then the destroys that are due.
     public static void Step(float delta_time)
     {
         Time.deltaTime = delta_time;
@@ -144,7 +139,6 @@ public static class Engine
         }
     }
 
-    /// Destroys everything and resets the time.
     public static void Clear()
     {
         objects.Where(o => o.transform.parent == null).ToList().ForEach(Kill);
@@ -157,29 +151,17 @@ public static class Engine
 
     internal static void Switch(GameObject obj, bool was_active)
     {
-        if (!was_active && obj.activeInHierarchy) Wake(obj);
-        if (was_active && !obj.activeInHierarchy) Sleep(obj);
+        bool active = obj.activeInHierarchy;
+        if (active == was_active) return;
+        foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().ToList()) Toggle(behaviour, active);
+        foreach (Transform child in obj.transform.children.Where(c => c.gameObject.activeSelf).ToList()) Switch(child.gameObject, was_active);
     }
 
-    internal static void Wake(GameObject obj)
+    internal static void Toggle(MonoBehaviour behaviour, bool on)
     {
-        if (!obj.activeInHierarchy) return;
-        obj.components.ToList().ForEach(Wake);
-        foreach (Transform child in obj.transform.children.ToList()) Wake(child.gameObject);
-    }
-
-    internal static void Wake(Component component)
-    {
-        if (component is not MonoBehaviour behaviour) return;
-        if (!behaviour.awoken) Call(behaviour, "Awake");
-        behaviour.awoken = true;
-        if (behaviour.enabled) Call(behaviour, "OnEnable");
-    }
-
-    static void Sleep(GameObject obj)
-    {
-        foreach (MonoBehaviour b in obj.components.OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled).ToList()) Call(b, "OnDisable");
-        foreach (Transform child in obj.transform.children.Where(c => c.gameObject.activeSelf).ToList()) Sleep(child.gameObject);
+        if (on && !behaviour.awoken) Call(behaviour, "Awake");
+        if (behaviour.enabled && (on || behaviour.awoken)) Call(behaviour, on ? "OnEnable" : "OnDisable");
+        behaviour.awoken |= on;
     }
 
     internal static void Kill(Object obj)
@@ -206,13 +188,12 @@ public static class Engine
     {
         if (component is MonoBehaviour b && b.awoken)
         {
-            if (b.enabled && active) Call(b, "OnDisable");
+            if (active) Toggle(b, false);
             Call(b, "OnDestroy");
         }
         component.destroyed = true;
     }
 
-    /// A clone keeps the layer, active flag, local placement and every component's fields.
     internal static GameObject Clone(GameObject source, Transform parent)
     {
         GameObject clone = new(parent == null ? source.name + "(Clone)" : source.name);
@@ -227,14 +208,12 @@ public static class Engine
         return clone;
     }
 
-    /// Messages are found by name on the class or a base class, whatever their access.
     static void Call(MonoBehaviour behaviour, string message)
     {
         Type type = behaviour.GetType();
         if (!messages.TryGetValue((type, message), out MethodInfo method))
             for (Type t = type; method == null && t != null; t = t.BaseType)
                 messages[(type, message)] = method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-        try { method?.Invoke(behaviour, null); }
-        catch (TargetInvocationException e) { ExceptionDispatchInfo.Throw(e.InnerException); }
+        method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
     }
 }

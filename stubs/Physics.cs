@@ -6,7 +6,6 @@ namespace UnityEngine;
 
 public abstract class Collider : Component
 {
-    /// The world-axis box around the collider.
     public abstract Bounds bounds { get; }
 }
 
@@ -37,7 +36,6 @@ public static class Physics
 {
     public static bool Raycast(Vector3 origin, Vector3 direction, float max_distance, int layer_mask) => Raycast(origin, direction, out _, max_distance, layer_mask);
 
-    /// The nearest collider crossed whose object's layer is in the mask.
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max_distance, int layer_mask)
     {
         hit = new();
@@ -63,7 +61,6 @@ public static class Physics
     public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float max_distance) =>
         OverlapSphere(origin, radius).Select(c => new RaycastHit { transform = c.transform }).ToArray();
 
-    /// Each collider whose box touches the sphere.
     public static Collider[] OverlapSphere(Vector3 position, float radius) => Object.FindObjectsOfType<Collider>().Where(c =>
     {
         Bounds box = c.bounds;

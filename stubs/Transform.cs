@@ -34,7 +34,6 @@ public class Transform : Component
     public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
     public Vector3 up => rotation * Vector3.up;
 
-    /// Keeps the world position.
     public void SetParent(Transform parent)
     {
         Vector3 world_position = position;

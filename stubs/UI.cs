@@ -26,7 +26,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current => FindObjectsOfType<EventSystem>().FirstOrDefault(e => e.enabled);
 
-        /// True when Input.mousePosition lies in the rect of an active Image (a screen-space overlay).
         public bool IsPointerOverGameObject() => FindObjectsOfType<Image>().Select(i => i.transform).OfType<RectTransform>().Any(rect =>
         {
             Vector3 half = Vector3.Scale(rect.sizeDelta, rect.lossyScale) / 2, offset = Input.mousePosition - rect.position;
@@ -55,7 +54,6 @@ namespace UnityEngine.SceneManagement
         /// Stand-in only: scenes are not written but built in code by the builder registered under their name.
         public static void Register(string scene_name, Action build) => builders[scene_name] = build;
 
-        /// Builds the scene on the next frame, then is done.
         public static AsyncOperation LoadSceneAsync(string scene_name, LoadSceneMode mode)
         {
             if (!builders.TryGetValue(scene_name, out Action build))
