@@ -1,7 +1,6 @@
 // The engine's part (Unity can't run here): the scenes are built in code, as their scene files would
 // fill them, and the frames are run as Unity would run them.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -21,7 +20,7 @@ public static class Scenes
         Console.WriteLine("Backpack: " + string.Join(", ", MainController.Instance.player.backpack.GetContainer().Select(x => x.id)));
     }
 
-    // Runs frames until the Game scene has loaded and started, reporting the loading bar's value.
+    // Runs frames until the Game scene has loaded and started.
     public static LoadControllers Launch(Action<float> progress = null) {
         Engine.Clear();
         SceneManager.Register("Game", BuildGame);
@@ -44,16 +43,16 @@ public static class Scenes
         LoadControllers controllers = Add<LoadControllers>("LoadControllers", root);
         controllers.level = 1;
         controllers.level_tag = "A";
-        controllers.loading_screen = AddUI<LoadingScreen>("LoadingScreen", root, 0, 0);
-        NiceFillBar bar = controllers.loading_screen.fill_bar = AddUI<NiceFillBar>("Bar", controllers.loading_screen.transform, 400, 20);
+        controllers.loading_screen = AddUI<LoadingScreen>("LoadingScreen", root);
+        NiceFillBar bar = controllers.loading_screen.fill_bar = AddUI<NiceFillBar>("Bar", controllers.loading_screen.transform);
         bar.animation_speed = 2;
-        bar.main_fill = AddUI<Image>("Main", bar.transform, 400, 20);
-        bar.aux_fill = AddUI<Image>("Aux", bar.transform, 400, 20);
+        bar.main_fill = AddUI<Image>("Main", bar.transform);
+        bar.aux_fill = AddUI<Image>("Aux", bar.transform);
 
         controllers.tree_loader = Add<TreeLoader>("Trees", root);
         for (int i = 0; i < 3; i++) {
             InteractableObject io = Item(controllers.tree_loader.transform, tree, "Tree", 20 + 20 * i, 20, 5);
-            io.gather_info.drop.AddRange(new[] { wood, wood });
+            io.gather_info.drop.AddRange([wood, wood]);
             Tree_effect effect = io.gameObject.AddComponent<Tree_effect>();
             effect.add_rotation = new Vector3(0, 0, 80);
             effect.ground_mask = 1 << ground_layer;
@@ -76,9 +75,9 @@ public static class Scenes
         explosive.explosion = Add<Transform>("Explosion", prefabs).gameObject;
         explosive.time_to_explode = 3;
         IOCollection collection = Add<IOCollection>("IOCollection", root);
-        collection.prefabs = new List<InteractableObject> {
+        collection.prefabs = [
             Item(prefabs, wood, "Wood"), Item(prefabs, stone, "Stone"), Item(prefabs, map, "MapItem"), Item(prefabs, fruit, "Fruit"), Item(prefabs, tnt, "TNT")
-        };
+        ];
         collection.prefabs[4].gameObject.AddComponent<TNT_Effect>().exlosive = explosive.gameObject;
 
         MainController main = Add<MainController>("MainController", root);
@@ -87,9 +86,9 @@ public static class Scenes
         main.player.gameObject.AddComponent<PlayerSounds>().walk_src = main.player.gameObject.AddComponent<AudioSource>();
         Add<Light>("Torch", main.player.transform, 0.5f, 1, 0).gameObject.AddComponent<TorchScript>();
 
-        main.inter_controller = AddUI<RotateInterractionButton>("InteractionButton", root, 64, 64);
+        main.inter_controller = AddUI<RotateInterractionButton>("InteractionButton", root);
         main.inter_controller.gameObject.AddComponent<Button>();
-        main.inter_controller.icon = AddUI<Image>("Icon", main.inter_controller.transform, 48, 48);
+        main.inter_controller.icon = AddUI<Image>("Icon", main.inter_controller.transform);
         main.inter_controller.gameObject.SetActive(false);
         main.overlay = Add<Overlay>("Overlay", root);
         main.main_camera = main.overlay.overlay_camera = Add<Camera>("Camera", main.overlay.transform, 50, 20, -20);
@@ -100,27 +99,27 @@ public static class Scenes
             .Select(x => new PlayerSounds.ActionSounds { ActionName = x, Clip = AudioClip.Create(x, 44100, 1, 44100, false) }).ToArray();
 
         SpecialUIController special_ui = Add<SpecialUIController>("SpecialUI", root);
-        RectTransform map_window = AddUI<RectTransform>("map", special_ui.transform, 400, 400);
+        RectTransform map_window = AddUI<RectTransform>("map", special_ui.transform);
         map_window.gameObject.SetActive(false);
-        special_ui.windows = new List<GameObject> { map_window.gameObject };
+        special_ui.windows = [map_window.gameObject];
 
         MessageQueue messages = Add<MessageQueue>("Messages", root);
-        messages.text = AddUI<Text>("Text", messages.transform, 200, 30);
-        messages.image = AddUI<Image>("Icon", messages.transform, 30, 30);
+        messages.text = AddUI<Text>("Text", messages.transform);
+        messages.image = AddUI<Image>("Icon", messages.transform);
 
-        Add<DefaultValues>("DefaultValues", root).sprites = new List<Sprite> { new Sprite { name = "Map1A" } };
+        Add<DefaultValues>("DefaultValues", root).sprites = [new Sprite { name = "Map1A" }];
         MapScript map_script = Add<MapScript>("Map", root);
-        map_script.map_button = AddUI<SimpleHideShowAnimation>("MapButton", root, 64, 64);
-        map_script.map_image = AddUI<Image>("MapImage", map_window, 200, 200);
+        map_script.map_button = AddUI<SimpleHideShowAnimation>("MapButton", root);
+        map_script.map_image = AddUI<Image>("MapImage", map_window, 200);
         map_script.map_image_transform = map_script.map_image.transform as RectTransform;
-        map_script.objects_id_to_show = new List<int> { rock, tnt, tree };
+        map_script.objects_id_to_show = [rock, tnt, tree];
         map_script.player_icon = new Sprite { name = "PlayerIcon" };
-        map_script.map_icon_pfb = AddUI<Image>("MapIcon", prefabs, 16, 16).gameObject;
+        map_script.map_icon_pfb = AddUI<Image>("MapIcon", prefabs).gameObject;
         map_script.map_io = collection.prefabs[2];
         Add<EventSystem>("EventSystem", root);
 
         InteractableObject stone_rock = Item(root, rock, "Rock", 60, 40);
-        stone_rock.gather_info.drop.AddRange(new[] { stone, map });
+        stone_rock.gather_info.drop.AddRange([stone, map]);
         stone_rock.gameObject.AddComponent<Mine_effect>();
         GardenBed bed = Add<GardenBed>("GardenBed", root, 40, 0, 60);
         bed.product = collection.prefabs[3];
@@ -144,9 +143,9 @@ public static class Scenes
         return obj.GetComponent<T>() ?? obj.AddComponent<T>();
     }
 
-    static T AddUI<T>(string name, Transform parent, float width, float height) where T : Component, new() {
+    static T AddUI<T>(string name, Transform parent, float size = 0) where T : Component, new() {
         T component = Add<T>(name, parent, 0, 0, 0, typeof(RectTransform));
-        (component.transform as RectTransform).sizeDelta = new Vector2(width, height);
+        (component.transform as RectTransform).sizeDelta = new Vector2(size, size);
         return component;
     }
 

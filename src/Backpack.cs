@@ -19,17 +19,13 @@ public class Backpack : MonoBehaviour
 
         container.Add(item);
 
-        if (OnAdd != null) {
-            OnAdd(item);
-        }
+        if (OnAdd != null) OnAdd(item);
         return true;
     }
 
     public void Remove(IORef item) {
         IORef held = container.Find(x => x.id == item.id);
 
-        if (container.Remove(held) && OnRemove != null) {
-            OnRemove(held);
-        }
+        if (container.Remove(held) && OnRemove != null) OnRemove(held);
     }
 }

@@ -16,18 +16,12 @@ public class InteractableObject : MonoBehaviour, IDamagable
 
         HP -= damage;
 
-        if (OnDamageTaken != null) {
-            OnDamageTaken(this);
-        }
+        if (OnDamageTaken != null) OnDamageTaken(this);
 
-        if (HP <= 0 && OnDeath != null) {
-            OnDeath(this);
-        }
+        if (HP <= 0 && OnDeath != null) OnDeath(this);
     }
 
     void OnDestroy() {
-        if (OnDestroyed != null) {
-            OnDestroyed(this);
-        }
+        if (OnDestroyed != null) OnDestroyed(this);
     }
 }

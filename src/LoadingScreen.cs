@@ -17,9 +17,7 @@ public class LoadingScreen : MonoBehaviour
             return;
         }
 
-        if (fill_bar.Value != operation.progress) {
-            fill_bar.Value = operation.progress;
-        }
+        if (fill_bar.Value != operation.progress) fill_bar.Value = operation.progress;
 
         if (operation.isDone) {
             operation = null;

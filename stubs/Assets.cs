@@ -84,6 +84,12 @@ public static class Resources
 
 public class Light : Behaviour { }
 
+public class AsyncOperation
+{
+    public float progress;
+    public bool isDone;
+}
+
 public class Sprite : Object { }
 
 public class TerrainData : Object

@@ -16,6 +16,15 @@ public class Tween
     internal LoopType loop_type;
     internal Action<float> apply;
     internal Action on_complete;
+    internal static List<Tween> tweens = new();
+    static TweenRunner runner;
+
+    internal Tween(Transform target, float duration, Action<float> apply)
+    {
+        (this.target, this.duration, this.apply) = (target, duration, apply);
+        tweens.Add(this);
+        if (runner == null) runner = new GameObject("DOTween").AddComponent<TweenRunner>();
+    }
 
     public Tween OnComplete(Action action)
     {
@@ -36,32 +45,21 @@ public static class ShortcutExtensions
     public static Tween DOScale(this Transform target, float end_value, float duration)
     {
         Vector3 start = target.localScale;
-        return TweenRunner.Add(target, duration, p => target.localScale = start + (Vector3.one * end_value - start) * p);
+        return new Tween(target, duration, p => target.localScale = start + (Vector3.one * end_value - start) * p);
     }
 
     public static Tween DOShakePosition(this Transform target, float duration, float strength)
     {
         Vector3 start = target.position;
-        return TweenRunner.Add(target, duration, p => target.position = start + (Vector3)UnityEngine.Random.insideUnitCircle * strength * (1 - p));
+        return new Tween(target, duration, p => target.position = start + (Vector3)UnityEngine.Random.insideUnitCircle * strength * (1 - p));
     }
 }
 
 class TweenRunner : MonoBehaviour
 {
-    static TweenRunner runner;
-    static List<Tween> tweens = new();
-
-    internal static Tween Add(Transform target, float duration, Action<float> apply)
-    {
-        if (runner == null) runner = new GameObject("DOTween").AddComponent<TweenRunner>();
-        Tween tween = new() { target = target, duration = duration, apply = apply };
-        tweens.Add(tween);
-        return tween;
-    }
-
     void Update()
     {
-        foreach (Tween tween in tweens.ToArray())
+        foreach (Tween tween in Tween.tweens.ToArray())
         {
             tween.elapsed += Time.deltaTime;
             int leg = (int)(tween.elapsed / tween.duration);
@@ -69,7 +67,7 @@ class TweenRunner : MonoBehaviour
             float p = done ? 1 : tween.elapsed / tween.duration - leg;
             if (tween.target != null) tween.apply(!done && tween.loop_type == LoopType.Yoyo && leg % 2 == 1 ? 1 - p : p);
             if (!done) continue;
-            tweens.Remove(tween);
+            Tween.tweens.Remove(tween);
             if (tween.target != null) tween.on_complete?.Invoke();
         }
     }

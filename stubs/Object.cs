@@ -81,7 +81,6 @@ public class Component : Object
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-    public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
     internal Component Copy(GameObject owner)
     {
@@ -113,7 +112,6 @@ public static class Engine
     internal static List<GameObject> objects = new();
     internal static List<(Object, float)> destroys = new();
     internal static List<Action> next_frame = new();
-    static Dictionary<(Type, string), MethodInfo> messages = new();
 
     public static void Step(float delta_time)
     {
@@ -210,10 +208,9 @@ public static class Engine
 
     static void Call(MonoBehaviour behaviour, string message)
     {
-        Type type = behaviour.GetType();
-        if (!messages.TryGetValue((type, message), out MethodInfo method))
-            for (Type t = type; method == null && t != null; t = t.BaseType)
-                messages[(type, message)] = method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+        MethodInfo method = null;
+        for (Type type = behaviour.GetType(); method == null && type != null; type = type.BaseType)
+            method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
         method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
     }
 }

@@ -34,15 +34,6 @@ namespace UnityEngine.EventSystems
     }
 }
 
-namespace UnityEngine
-{
-    public class AsyncOperation
-    {
-        public float progress;
-        public bool isDone;
-    }
-}
-
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }

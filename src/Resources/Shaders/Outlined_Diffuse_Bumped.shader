@@ -1,4 +1,4 @@
-// Placeholder (no art): declares the outline's properties and draws as a plain bumped diffuse.
+// Placeholder (no art): the outline's properties over a plain bumped diffuse.
 Shader "Outlined/Diffuse Bumped" {
     Properties {
         _OutlineColor ("Outline Color", Color) = (0,0,0,1)
