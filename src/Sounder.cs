@@ -14,9 +14,7 @@ public class Sounder : MonoBehaviour
     public void Play(string sound_name) {
         PlayerSounds.ActionSounds sound = System.Array.Find(sounds, x => x.ActionName == sound_name);
 
-        if (sound != null) {
-            source.clip = sound.Clip;
-        }
+        if (sound != null) source.clip = sound.Clip;
 
         source.Play();
     }
