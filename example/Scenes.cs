@@ -160,5 +160,4 @@ public static class Scenes
         io.gather_info = new GatherInfo();
         return io;
     }
-
 }
