@@ -32,6 +32,8 @@ public class HighlightScript : MonoBehaviour
             _highlight = Resources.Load<Shader>("Shaders/Outlined_Diffuse_Bumped");
         }
 
+        // An earlier highlight is put back first.
+        OnDisable();
         base_material = new Dictionary<Renderer, Material[]>();
         new_materials_and_scale = new List<KeyValuePair<Material, float>>();
 
@@ -65,6 +67,11 @@ public class HighlightScript : MonoBehaviour
 
     [ContextMenu("Update color")]
     public void UpdateColor() {
+        if (!started) {
+            return;
+        }
+
+        OnDisable();
         Renderer[] all_renderers = gameObject.GetComponentsInChildren<Renderer>();
         foreach (Renderer renderer in all_renderers) {
             List<Material> tmp_materials = new List<Material>();
@@ -100,6 +107,9 @@ public class HighlightScript : MonoBehaviour
 
             renderer.sharedMaterials = base_material[renderer];
         }
+
+        new_materials_and_scale.ForEach(material_and_scale => Destroy(material_and_scale.Key));
+        new_materials_and_scale.Clear();
     }
 
     void Update() {

@@ -48,7 +48,7 @@ public class MapScript : MonoBehaviour
         };
 
         MainController.Instance.player.backpack.OnRemove += (IORef ior) => {
-            if (ior.id == map_io.ID && button_shown) {
+            if (ior.id == map_io.ID && button_shown && !MainController.Instance.player.backpack.GetContainer().Exists(x => x.id == map_io.ID)) {
                 ShowOrHideMap(false);
             }
         };

@@ -6,6 +6,7 @@ public class SimpleHideShowAnimation : MonoBehaviour {
     public float show_time = 0.5f;
 
     public void Show() {
+        transform.DOKill();
         gameObject.SetActive(true);
         // Starting from zero makes every Show grow from nothing.
         transform.localScale = Vector3.zero;

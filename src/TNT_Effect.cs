@@ -64,7 +64,7 @@ public class TNT_Effect : MonoBehaviour
             if (damaged != null) {
                 // Distance is measured to the object's pivot, not to its collider surface.
                 float dist = Vector3.Distance(transform.position, others[i].transform.position);
-                float hf = 1 - dist / radius;
+                float hf = Mathf.Clamp(1 - dist / radius, 0, 1);
 
                 // Linear falloff: with radius 5 and a distance of 2, hf is 0.6 and damage is
                 // 90*0.6+10 = 64.

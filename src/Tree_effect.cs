@@ -12,6 +12,7 @@ public class Tree_effect : IODestructor
         // A tree already marked destroyed starts tipped over by add_rotation.
         if (destroyed) {
             transform.Rotate(add_rotation);
+            clashed = true;
         } else {
             io.OnDamageTaken += (InteractableObject obj)=> {
                 Sounder.Instance.Play("WoodChop");

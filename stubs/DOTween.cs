@@ -53,6 +53,8 @@ public static class ShortcutExtensions
         Vector3 start = target.position;
         return new Tween(target, duration, p => target.position = start + (Vector3)UnityEngine.Random.insideUnitCircle * strength * (1 - p));
     }
+
+    public static int DOKill(this Transform target) => Tween.tweens.RemoveAll(tween => tween.target == target);
 }
 
 class TweenRunner : MonoBehaviour

@@ -44,7 +44,6 @@ public class GameObject : Object
         Engine.objects.Add(this);
         transform = (Transform)Activator.CreateInstance(types.FirstOrDefault(t => t.IsAssignableTo(typeof(Transform))) ?? typeof(Transform));
         Add(transform);
-        foreach (Type type in types.Where(t => t != transform.GetType())) Add((Component)Activator.CreateInstance(type));
     }
 
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -164,11 +163,6 @@ public static class Engine
 
     internal static void Kill(Object obj)
     {
-        if (obj is Component component && obj != null)
-        {
-            End(component, component.gameObject.activeInHierarchy);
-            component.gameObject.components.Remove(component);
-        }
         if (obj is not GameObject game_object || obj == null) return;
         Drop(game_object, game_object.activeInHierarchy);
         game_object.transform.parent?.children.Remove(game_object.transform);

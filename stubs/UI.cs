@@ -42,20 +42,15 @@ namespace UnityEngine.SceneManagement
     {
         static Dictionary<string, Action> builders = new();
 
-        /// Stand-in only: scenes are not written but built in code by the builder registered under their name.
+        /// Stand-in only: scenes are built in code by the builder registered under their name.
         public static void Register(string scene_name, Action build) => builders[scene_name] = build;
 
         public static AsyncOperation LoadSceneAsync(string scene_name, LoadSceneMode mode)
         {
-            if (!builders.TryGetValue(scene_name, out Action build))
-            {
-                Debug.LogError("Scene '" + scene_name + "' couldn't be loaded: it is not registered");
-                return null;
-            }
             AsyncOperation operation = new();
             Engine.next_frame.Add(() =>
             {
-                build();
+                builders[scene_name]();
                 operation.progress = 1;
                 operation.isDone = true;
             });

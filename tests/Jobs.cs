@@ -52,7 +52,6 @@ public class Jobs
         Tree_effect effect = TreeLoader.all_trees[0].GetComponent<Tree_effect>();
         effect.destroyed = true;
         Tree_effect felled = Object.Instantiate(effect);
-        felled.transform.position = Vector3.up * 50;
         effect.destroyed = false;
         InteractableObject tree = effect.GetComponent<InteractableObject>();
         tree.TakeDamage(10);
@@ -266,6 +265,10 @@ public class Jobs
         Assert.True(panel.gameObject.activeSelf && panel.transform.localScale == Vector3.one * 0.5f);
         Engine.Step(0.25f);
         Assert.True(!panel.gameObject.activeSelf && panel.transform.localScale == Vector3.zero);
+        panel.Hide();
+        panel.Show();
+        Engine.Step(0.5f);
+        Assert.True(panel.gameObject.activeSelf && panel.transform.localScale == Vector3.one);
     }
 
     [Fact]
