@@ -32,10 +32,9 @@ public class ContentBrush : Generator {
             Debug.LogError("Не могу поставить на объект " + hit.transform.gameObject.name);
             return;
         }
-        Vector3 wpos = hit.point;
         created.name = obj.source.name;
         // Lifted 0.1 units above the hit point.
-        created.transform.position = wpos + Vector3.up * 0.1f;
+        created.transform.position = hit.point + Vector3.up * 0.1f;
         created.transform.SetParent(ContentParent);
         Vector3 generatedRotation = obj.randomize_rotation ? 
             new Vector3(

@@ -54,7 +54,6 @@ public class TNT_Effect : MonoBehaviour
 
         // Cleared so the explosion runs only once, since Destroy takes effect later.
         exploding = false;
-        Collider source = GetComponent<Collider>();
 
         Collider[] others = Physics.OverlapSphere(transform.position, radius);
 
