@@ -21,7 +21,7 @@ public class MapScript : MonoBehaviour
     void Start()
     {
         // The sprite key joins the level id and tag, e.g. id 3 and tag "B" give "Map3B".
-        map_image.sprite = DefaultValues.Sprites["Map" + StaticData.LevelID.ToString() + StaticData.LevelTag];
+        map_image.sprite = DefaultValues.Sprites["Map" + StaticData.LevelID + StaticData.LevelTag];
         map_bounds = map_image_transform.sizeDelta;
         terain_bounds = FindObjectOfType<Terrain>().terrainData.size;
         print(terain_bounds.x);

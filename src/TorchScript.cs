@@ -7,7 +7,7 @@ public class TorchScript : MonoBehaviour
     void Start()
     {
         if (enable_once) {
-            (GetComponentInChildren<Light>()).enabled = true;
+            GetComponentInChildren<Light>().enabled = true;
             enable_once = false;
         }
 
@@ -26,6 +26,6 @@ public class TorchScript : MonoBehaviour
             temp = temp.parent;
         }
 
-        (GetComponentInChildren<Light>()).enabled = canShow;
+        GetComponentInChildren<Light>().enabled = canShow;
     }
 }

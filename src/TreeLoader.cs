@@ -43,7 +43,7 @@ public class TreeLoader : MonoBehaviour {
         // Destroyed after collecting, so every saved id refers to the original child order.
         for (int i = 0; i < deleted.Count; i++) {
 
-            Destroy(deleted[i].gameObject);
+            Destroy(deleted[i]);
         }
 
         foreach (KeyValuePair<int, GameObject> kvp in all_trees) {
