@@ -63,11 +63,11 @@ public class TNT_Effect : MonoBehaviour
             if (damaged != null) {
                 // Distance is measured to the object's pivot, not to its collider surface.
                 float dist = Vector3.Distance(transform.position, others[i].transform.position);
-                float hf = Mathf.Clamp(1 - dist / radius, 0, 1);
+                float falloff = Mathf.Clamp(1 - dist / radius, 0, 1);
 
-                // Linear falloff: with radius 5 and a distance of 2, hf is 0.6 and damage is
+                // Linear falloff: with radius 5 and a distance of 2, falloff is 0.6 and damage is
                 // 90*0.6+10 = 64.
-                float damage = (nearest_damage - farest_damage) * hf + farest_damage;
+                float damage = (nearest_damage - farest_damage) * falloff + farest_damage;
                 damaged.TakeDamage(damage);
             }
         }

@@ -14,16 +14,16 @@ public class TorchScript : MonoBehaviour
         bool canShow = false;
 
         // The light ends up on only when some ancestor has a PlayerScript.
-        Transform temp = transform.parent;
+        Transform ancestor = transform.parent;
 
-        while (temp != null) {
-            canShow = temp.GetComponent<PlayerScript>() != null;
+        while (ancestor != null) {
+            canShow = ancestor.GetComponent<PlayerScript>() != null;
 
             if (canShow) {
                 break;
             }
 
-            temp = temp.parent;
+            ancestor = ancestor.parent;
         }
 
         GetComponentInChildren<Light>().enabled = canShow;
