@@ -5,8 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The game's jobs start from the example's scenes. The stand-in's state is static: one class, run serially.
-public class Jobs
+// The game's tests start from the example's scenes. The stand-in's state is static: one class, run serially.
+public class GameTests
 {
     static void Run(int frames, float delta_time = 0.02f) {
         for (int i = 0; i < frames; i++) Engine.Step(delta_time);
@@ -170,7 +170,7 @@ public class Jobs
         Assert.True(torch.GetComponent<Light>().enabled && !dropped.GetComponent<Light>().enabled);
     }
 
-    public Jobs() => Engine.Clear();
+    public GameTests() => Engine.Clear();
 
     static T Make<T>(float x = 0, float y = 0, float z = 0) where T : Component, new() {
         GameObject obj = new GameObject(typeof(T).Name);
